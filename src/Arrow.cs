@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// An arrow or shell that FireController fires; it is removed on touching anything but its owner.
+/// </summary>
+public class Arrow : MonoBehaviour
+{
+	[HideInInspector] public GameObject arrowOwner;
+
+	void OnTriggerEnter (Collider other)
+	{
+		if (other.gameObject != arrowOwner)
+		{
+			Destroy(gameObject);
+		}
+	}
+}
