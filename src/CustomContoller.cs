@@ -150,6 +150,11 @@ public class CustomContoller : MonoBehaviour
         player = Players[LevelManager.Instance.currentLevel.player];
         controlls = playerControlls[LevelManager.Instance.currentLevel.player];
         GetComponent<JoystickEvent>().person = Players[LevelManager.Instance.currentLevel.player];
+        // Characters 0, 1 and 2 hold the gray, yellow and red gun; character 3 has none.
+        if (LevelManager.Instance.currentLevel.player < 3)
+        {
+            gun = new GameObject[] { grayGun, yellowGun, redGun }[LevelManager.Instance.currentLevel.player];
+        }
 
         gameManager.GetComponent<EnemySpawner>().Player = Players[LevelManager.Instance.currentLevel.player];
 
@@ -454,6 +459,13 @@ public class CustomContoller : MonoBehaviour
         }
 
 
+        // The "des" goal and a safe detonation set PLayerFireController.isDone.
+        if (PLayerFireController.isDone)
+        {
+            StartCoroutine("levelComplete");
+        }
+
+
         // Timer  ///////////////////
         if (isSceneStarted)
         {
@@ -582,7 +594,7 @@ public class CustomContoller : MonoBehaviour
     }
     /// <summary>
     /// Passing false hides the player, controls, HUD and minimap and stops the clock; passing true
-    /// does not restart the clock.
+    /// restarts the clock on a timed level.
     /// </summary>
     public void DisableVehControls(bool a)
     {
@@ -591,7 +603,7 @@ public class CustomContoller : MonoBehaviour
         {
             player.SetActive(a);
         }
-        isSceneStarted = false;
+        isSceneStarted = a && LevelManager.Instance.currentLevel.isEnableTime;
         this.controlls.SetActive(a);
         this.healtbar.SetActive(a);
         // The crosshair is touched only while the gun is held, so holstered play keeps it off.
@@ -686,7 +698,8 @@ public class CustomContoller : MonoBehaviour
     public void NextLevel()
     {
         isGamePaused = false;
-        // Always loads scene 1; which level plays there comes from LevelManager.
+        // Makes the table's next entry current (after the last, the first), then loads scene 1.
+        LevelManager.Instance.currentLevel = LevelManager.Instance.levels[(System.Array.IndexOf(LevelManager.Instance.levels, LevelManager.Instance.currentLevel) + 1) % LevelManager.Instance.levels.Length];
         Application.LoadLevel(1);
     }
     public void Home()

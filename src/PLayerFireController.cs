@@ -58,7 +58,13 @@ public class PLayerFireController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// Whatever the ray from bulletSpawner forward hits is what Shoot hits.
+		if(Physics.Raycast(bulletSpawner.position, bulletSpawner.forward, out hit, Mathf.Infinity)){
+			target = hit.collider.gameObject;
+			hitPoint = hit.point;
+		}else{
+			target = null;
+		}
 	}
 
 	void OnTriggerEnter(Collider other){
@@ -100,7 +106,8 @@ public class PLayerFireController : MonoBehaviour {
 				bombCounter = 3;
 			}
 			Destroy(other.gameObject);
-			StartCoroutine(placeBomb());
+			// Runs on the CustomContoller: hiding the player would end it on the player.
+			GameObject.FindWithTag("MainCamera").GetComponent<CustomContoller>().StartCoroutine(placeBomb());
 		}
 	}
 
@@ -113,9 +120,9 @@ public class PLayerFireController : MonoBehaviour {
 		// The bullet appears 2 units ahead of the spawner so it starts in front of the muzzle.
 		bulletClone = Instantiate(bullet, new Vector3(bulletSpawner.position.x, bulletSpawner.position.y, bulletSpawner.position.z) +bulletSpawner.forward*2, bulletSpawner.rotation) as GameObject;
 		ignitionClone = Instantiate(ignition, bulletSpawner.position, bulletSpawner.rotation) as GameObject;
-		// target and hitPoint must be set before Shoot runs. A target tagged "Enemy" needs a
-		// Collider, an Animator and a Shooter.
-		if(target.tag == "Enemy"){
+		// Update aims target and hitPoint; with nothing aimed at, only the bullet and flash appear.
+		// A target tagged "Enemy" needs a Collider, an Animator and a Shooter.
+		if(target && target.tag == "Enemy"){
 			hitClone = Instantiate(hitParticle, hitPoint, target.transform.rotation) as GameObject;
 			// Both particles spawn, but hitClone keeps only the dust one.
 			hitClone = Instantiate(dustParticle, hitPoint, target.transform.rotation) as GameObject;
@@ -124,7 +131,7 @@ public class PLayerFireController : MonoBehaviour {
 			if(!target.GetComponent<Shooter>().amIPlayerHelper){
 				target.GetComponent<Shooter>().ApplyDamage(damage);
 			}
-		}else{
+		}else if(target){
 			hitClone = Instantiate(dustParticle, hitPoint, target.transform.rotation) as GameObject;
 		}
 	}
