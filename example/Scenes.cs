@@ -171,7 +171,9 @@ public static class Scenes
 		for (int g = 0; g < 8; g++)
 		{
 			groups[g] = New("EnemyGroup" + g, active: false);
-			for (int i = 0; i < 3; i++) New("Spawn" + i, groups[g], -12 + i * 12, 0, 20, tag: "spn");
+			// The first point of each group stands on the side where, in levels 1 and 2, that
+			// group's first enemy comes in facing the player.
+			for (int i = 0; i < 3; i++) New("Spawn" + i, groups[g], (g % 2 == 0 ? 12 : -12) * (1 - i), 0, 20, tag: "spn");
 		}
 		var path = New("Path");
 		Add<SWS.PathManager>(path);

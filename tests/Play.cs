@@ -44,11 +44,9 @@ public static class Play
 		for (int i = (int)System.Math.Round(seconds * 30); i > 0; i--) Engine.Step(1 / 30f);
 	}
 
-	public static GameObject Move(string name, float x, float z)
+	public static void Move(GameObject go, float x, float z)
 	{
-		var go = GameObject.Find(name);
 		go.transform.position = new Vector3(x, 0, z);
-		return go;
 	}
 
 	public static float Life { get { return GameObject.Find("GameManager").GetComponent<PlayerHealthSystem>().Life; } }

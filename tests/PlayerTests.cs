@@ -8,7 +8,7 @@ public class PlayerTests
 	{
 		var cc = Play.Level(3);
 		cc.Play();
-		Play.Move("Player0", 0, -100);
+		Play.Move(cc.player, 0, -100);
 		cc.player.GetComponent<PLayerFireController>().Shoot();
 		Play.Wait(4.9f);
 		Assert.NotNull(GameObject.Find("Bullet(Clone)"));

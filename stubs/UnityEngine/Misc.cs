@@ -55,9 +55,8 @@ namespace UnityEngine
 		{
 			if (!moving) return;
 			var d = destination - transform.position;
-			var left = d.magnitude - stoppingDistance;
-			if (left <= 0) { moving = false; return; }
-			transform.position += d.normalized * Math.Min(speed * Time.deltaTime, left);
+			if (d.magnitude <= stoppingDistance) { moving = false; return; }
+			transform.position += d.normalized * Math.Min(speed * Time.deltaTime, d.magnitude);
 			var flat = new Vector3(d.x, 0, d.z);
 			if (flat.sqrMagnitude > 0) transform.rotation = Quaternion.LookRotation(flat);
 		}

@@ -139,7 +139,10 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
 
-		/// <summary>The nearest collider box that the ray enters within maxDistance; a box holding the origin is passed over.</summary>
+		/// <summary>
+		/// The nearest collider box that the ray enters within maxDistance; triggers and a box holding
+		/// the origin are passed over.
+		/// </summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
@@ -147,6 +150,7 @@ namespace UnityEngine
 			float best = maxDistance;
 			foreach (var c in Live())
 			{
+				if (c.isTrigger) continue;
 				Vector3 lo = c.min, hi = c.max;
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				bool miss = false;
