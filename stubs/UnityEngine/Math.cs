@@ -108,9 +108,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = (float)(Math.PI / 180);
 		public const float Rad2Deg = (float)(180 / Math.PI);
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
 	}
 
 	public struct Ray
@@ -123,7 +120,5 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 }

@@ -28,12 +28,6 @@ namespace UnityEngine
 		internal override Vector3 half { get { return size / 2; } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-		internal override Vector3 half { get { return new Vector3(radius, radius, radius); } }
-	}
-
 	public class CapsuleCollider : Collider
 	{
 		public float radius = 0.5f, height = 2;
@@ -68,7 +62,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public static class Physics
@@ -167,7 +160,7 @@ namespace UnityEngine
 				}
 				if (miss || near > far || near < 0 || near > best) continue;
 				best = near;
-				hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+				hitInfo = new RaycastHit { collider = c, point = origin + d * near };
 			}
 			return hitInfo.collider != null;
 		}
