@@ -178,6 +178,30 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void Tanks_fire_only_with_a_clear_ray()
+	{
+		var cc = Start(8);
+		var tank = Play.Enemies.First(e => e.GetComponent<FireController>().amITank);
+		foreach (var enemy in Play.Enemies.Where(e => e != tank)) enemy.GetComponent<Shooter>().ApplyDamage(100);
+		Place(tank, new Vector3(0, 0, 8));
+		tank.transform.rotation = Quaternion.Euler(0, 180, 0);
+		var shop = new GameObject("Shop") { tag = "gunShop" };
+		shop.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.5f);
+		shop.transform.position = new Vector3(0, 0, 3);
+		Play.Wait(2);
+		Assert.Null(GameObject.Find("Arrow(Clone)"));
+		Assert.True(FireController.behiendTheHouse);
+		Object.Destroy(shop);
+		bool fired = false;
+		for (int frame = 0; frame < 40; frame++)
+		{
+			Play.Wait(1 / 30f);
+			fired |= GameObject.Find("Arrow(Clone)") != null;
+		}
+		Assert.True(fired);
+	}
+
+	[Fact]
 	public void Stealth_tunes_the_first_enemy_by_its_facing()
 	{
 		var cc = Start(1);

@@ -351,7 +351,7 @@ namespace UnityEngine
 				b.wasOn = b.enabled;
 			}
 			foreach (var c in components.ToArray())
-				if (c is MonoBehaviour b && b.awoken && !b.started && b.enabled && b.live) { b.started = true; Call(b, "Start", false, null); }
+				if (c is MonoBehaviour b && b.awoken && !b.started && b.enabled && b.live) { b.started = true; if (Call(b, "Start", false, null) is IEnumerator e) Start(b, e); }
 			Physics.Simulate();
 			foreach (var c in components.ToArray())
 				if (!(c is MonoBehaviour) && (!(c is Behaviour e) || e.enabled) && c.live) c.Tick();
@@ -398,15 +398,12 @@ namespace UnityEngine
 			if (m == null) return null;
 			try
 			{
-				var result = m.Invoke(b, oneArgument ? new[] { value } : null);
-				if (result is IEnumerator e && m.ReturnType == typeof(IEnumerator) && name != null && IsCallback(name)) Start(b, e);
-				return result;
+				return m.Invoke(b, oneArgument ? new[] { value } : null);
 			}
 			catch (TargetInvocationException ex) { Debug.LogError(ex.InnerException); }
 			catch (ArgumentException ex) { Debug.LogError(ex.Message); }
 			return null;
 		}
-		static bool IsCallback(string name) { return name == "Start" || name.StartsWith("On"); }
 
 		internal static bool Has(GameObject go, string name, bool oneArgument)
 		{
