@@ -124,6 +124,7 @@ public static class Program
 			Console.WriteLine("dialogs: " + Shown(("mission", gd.MD), ("success", gd.success), ("failed \"" + gd.failed.transform.GetChild(0).GetComponent<Text>().text + "\"", gd.failed),
 				("times up", gd.timesup), ("game over", gd.gameover), ("paused", gd.paused), ("loading", gd.loading)));
 		}
+		Console.WriteLine("enemies at " + string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy").Select(e => e.name.Replace("(Clone)", "") + " " + e.transform.position)));
 		Console.WriteLine("timeScale " + Time.timeScale + ", myCash " + PlayerPrefs.GetInt("myCash") + ", LevelOpen " + PlayerPrefs.GetInt("LevelOpen"));
 	}
 }
