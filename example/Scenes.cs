@@ -151,7 +151,6 @@ public static class Scenes
 		Add<JoystickEvent>(camera);
 		Add<Crosshair>(camera, c => c.enabled = false);
 		Add<CameraFollow>(camera);
-		Add<AudioSource>(camera);
 
 		var controls = new GameObject[4];
 		for (int i = 0; i < 4; i++)
@@ -198,13 +197,12 @@ public static class Scenes
 		{
 			c.totalEnemies = total; c.EnemiesKilled = killed; c.timeText = time; c.cashText = cash;
 			c.mainCame = camera; c.gameManager = manager; c.combatController = combat; c.rifleController = rifle;
-			c.InjuredMaterial = Asset<Material>("Injured");
 			c.controlls = controls[0]; c.healtbar = hud; c.miniMap = miniMap; c.Videos = videos;
 			c.holster = Asset<Sprite>("Holster"); c.pick = Asset<Sprite>("Pick"); c.nifePng = Asset<Sprite>("Knife");
 			c.robotFaces = new[] { Asset<Sprite>("Face0"), Asset<Sprite>("Face1"), Asset<Sprite>("Face2"), Asset<Sprite>("Face3") };
 			c.SkyBoxes = new[] { Asset<Material>("NightSky") };
 			c.grayGun = guns[0]; c.yellowGun = guns[1]; c.redGun = guns[2];
-			c.Destination = New("Destination"); c.sitcharacters = New("SitCharacters");
+			c.sitcharacters = New("SitCharacters");
 			c.loseDialog = lose; c.pauseDialog = New("PauseDialog", active: false); c.winDialog = win;
 			c.timeDialog = New("TimeOutDialog", active: false); c.missionDailog = New("MissionDialog");
 			c.loading = New("Loading", active: false); c.Dailog = New("EndingDialog", x: 810);
@@ -213,8 +211,6 @@ public static class Scenes
 			c.ExtraThings = Row("Extra", 1); c.Paths = new[] { path.GetComponent<SWS.PathManager>() };
 			c.level1Video = level1; c.level2EndVideo = level2;
 			c.level3StartVideo = new[] { New("Level3Intro", videos, active: false) };
-			c.level4StartVideo = c.level4EndVideo = c.level5StartVideo = c.level6StartVideo = new GameObject[0];
-			c.level8StartVideo = c.level8EndVideo = c.level12EndVideo = c.level14StartVideo = new GameObject[0];
 			c.level7StartVideo = new[] { New("Level7Intro"), New("Level7Target"), New("Level7Charge", null, 0, 0, 60, false), New("Level7Planted", active: false), New("Level7Detonator", active: false), New("Level7Blast", active: false) };
 			c.level9StartVideo = new[] { New("Level9Intro", active: false), runner.transform.parent.gameObject };
 			c.level10StartVideo = new[] { New("Level10Intro", active: false), New("PlaneCrash", active: false), New("Level10Alert", null, 0, 0, 60, false), New("Level10Planted", active: false), New("Plane", active: false), New("Level10Blast", active: false) };
@@ -280,7 +276,7 @@ public static class Scenes
 		{
 			f.bullet = bullet; f.ignition = Effect("MuzzleFlash"); f.hitParticle = Effect("HitSparks"); f.dustParticle = Effect("Dust");
 			f.alert = alert; f.bombSound = bombSound; f.blastSound = blastSound; f.gameManager = manager;
-			f.robots = new GameObject[0]; f.bulletSpawner = spawner.transform; f.ignitionPos = spawner.transform; f.damage = 10;
+			f.bulletSpawner = spawner.transform; f.damage = 10;
 		});
 		Add<FightController>(p, f =>
 		{

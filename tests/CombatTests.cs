@@ -6,14 +6,6 @@ using Xunit;
 
 public class CombatTests
 {
-	static CustomContoller Start(int level)
-	{
-		var cc = Play.Level(level);
-		cc.Play();
-		Play.Wait(0.1f);
-		return cc;
-	}
-
 	static void Place(GameObject go, Vector3 at)
 	{
 		if (go.GetComponent<NavMeshAgent>()) go.GetComponent<NavMeshAgent>().enabled = false;
@@ -23,7 +15,7 @@ public class CombatTests
 	[Fact]
 	public void Gun_pick_swaps_to_the_rifle_and_holster_swaps_back()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		var hidden = cc.player.transform.GetChild(0).GetChild(0).GetChild(1).gameObject;
 		cc.GunPickAndHolster();
 		Assert.True(cc.grayGun.activeSelf && cc.GetComponent<Crosshair>().enabled && cc.controlls.transform.GetChild(4).gameObject.activeSelf);
@@ -39,7 +31,7 @@ public class CombatTests
 	[Fact]
 	public void Shoot_hits_the_enemy_aimed_at_and_the_bullet_hurts_it_too_but_never_a_helper()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		var enemy = Play.Enemies[0];
 		Place(enemy, new Vector3(0.3f, 0, 2.6f));
 		Play.Wait(1 / 30f);
@@ -50,7 +42,7 @@ public class CombatTests
 		Assert.Equal(5, enemy.GetComponent<Shooter>().lives);
 		Assert.NotNull(GameObject.Find("MuzzleFlash(Clone)"));
 
-		cc = Start(7);
+		cc = Play.Start(7);
 		var helper = GameObject.Find("Helper(Clone)");
 		Place(helper, cc.player.transform.position + new Vector3(0.3f, 0, 5));
 		Play.Wait(1 / 30f);
@@ -61,7 +53,7 @@ public class CombatTests
 	[Fact]
 	public void The_kid_is_carried_and_the_goal_completes_the_level()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		Play.Move(cc.player, -30, 10);
 		Play.Wait(0.1f);
 		Assert.True(cc.player.transform.GetChild(1).GetChild(2).GetChild(0).GetChild(0).GetChild(3).gameObject.activeSelf);
@@ -74,7 +66,7 @@ public class CombatTests
 	[Fact]
 	public void The_goal_of_levels_6_and_9_needs_the_kill_goal_first()
 	{
-		var cc = Start(6);
+		var cc = Play.Start(6);
 		Play.Move(cc.player, -30, 0);
 		Play.Wait(2);
 		Assert.False(cc.winDialog.activeSelf);
@@ -83,7 +75,7 @@ public class CombatTests
 	[Fact]
 	public void A_charge_is_planted_and_detonated_from_farther_than_70()
 	{
-		var cc = Start(7);
+		var cc = Play.Start(7);
 		Play.Move(cc.player, 0, 60);
 		Play.Wait(0.1f);
 		Assert.False(cc.player.activeSelf);
@@ -100,7 +92,7 @@ public class CombatTests
 	[Fact]
 	public void Detonating_at_70_or_nearer_kills_the_player()
 	{
-		var cc = Start(15);
+		var cc = Play.Start(15);
 		foreach (var n in new[] { "magic1", "magic2", "magic3" })
 		{
 			Play.Move(cc.player, GameObject.Find(n).transform.position.x, 80);
@@ -115,7 +107,7 @@ public class CombatTests
 	[Fact]
 	public void Melee_hits_take_7_off_an_enemy_5_off_an_animal_and_five_in_a_row_fell_a_tree()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		var fight = cc.player.GetComponent<FightController>();
 		Play.Move(cc.player, 0, -100);
 		var ahead = new Vector3(0, 0, 0.62f);
@@ -148,10 +140,10 @@ public class CombatTests
 	[Fact]
 	public void The_hero_reacts_to_a_hit_unless_the_rifle_is_held()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		Play.Wait(5);
 		Assert.True(cc.player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("React"));
-		cc = Start(3);
+		cc = Play.Start(3);
 		cc.GunPickAndHolster();
 		Play.Wait(5);
 		Assert.True(Play.Life < 1);
@@ -161,7 +153,7 @@ public class CombatTests
 	[Fact]
 	public void Archers_fire_once_per_attack_loop_and_flash_the_blood_screen_while_the_rifle_is_held()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		foreach (var extra in Play.Enemies.Skip(1)) extra.GetComponent<Shooter>().ApplyDamage(100);
 		Play.Wait(4);
 		cc.GunPickAndHolster();
@@ -180,7 +172,7 @@ public class CombatTests
 	[Fact]
 	public void Tanks_fire_only_with_a_clear_ray()
 	{
-		var cc = Start(8);
+		var cc = Play.Start(8);
 		var tank = Play.Enemies.First(e => e.GetComponent<FireController>().amITank);
 		foreach (var enemy in Play.Enemies.Where(e => e != tank)) enemy.GetComponent<Shooter>().ApplyDamage(100);
 		Place(tank, new Vector3(0, 0, 8));
@@ -204,7 +196,7 @@ public class CombatTests
 	[Fact]
 	public void Stealth_tunes_the_first_enemy_by_its_facing()
 	{
-		var cc = Start(1);
+		var cc = Play.Start(1);
 		Play.Wait(1);
 		var enemy = GameObject.FindGameObjectWithTag("Enemy");
 		var shooter = enemy.GetComponent<Shooter>();
@@ -220,7 +212,7 @@ public class CombatTests
 	[Fact]
 	public void Enemies_close_in_attack_in_range_hurt_the_player_and_count_when_killed()
 	{
-		var cc = Start(3);
+		var cc = Play.Start(3);
 		var enemy = Play.Enemies[1];
 		Assert.True(Vector3.Distance(enemy.transform.position, cc.player.transform.position) > 10);
 		Play.Wait(5);
@@ -236,7 +228,7 @@ public class CombatTests
 	[Fact]
 	public void Followers_chase_the_player_twice_as_fast_from_100_and_attack_in_range()
 	{
-		var cc = Start(7);
+		var cc = Play.Start(7);
 		var helper = GameObject.Find("Helper(Clone)");
 		Play.Move(cc.player, 0, 150);
 		Play.Wait(0.1f);
@@ -250,7 +242,7 @@ public class CombatTests
 	[Fact]
 	public void Helicopter_crashes_on_a_trigger_loses_a_quarter_to_a_ball_and_meets_the_alien_at_the_goal()
 	{
-		var cc = Start(5);
+		var cc = Play.Start(5);
 		var heli = GameObject.Find("Helicopter");
 		heli.transform.position = new Vector3(200, 50, 80);
 		Play.Wait(0.1f);
@@ -264,7 +256,7 @@ public class CombatTests
 		Play.Wait(0.1f);
 		Assert.False(cc.loseDialog.activeSelf);
 
-		cc = Start(5);
+		cc = Play.Start(5);
 		GameObject.Find("Helicopter").transform.position = new Vector3(200, 50, 40);
 		Play.Wait(2.7f);
 		Assert.True(cc.loseDialog.activeSelf);
@@ -274,7 +266,7 @@ public class CombatTests
 	[Fact]
 	public void Spline_speed_goes_up_and_down()
 	{
-		var cc = Start(4);
+		var cc = Play.Start(4);
 		var speed = cc.player.GetComponent<IncreaseSpeed>();
 		speed.increaseSpeed();
 		Play.Wait(1);

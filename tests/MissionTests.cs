@@ -5,13 +5,6 @@ using Xunit;
 
 public class MissionTests
 {
-	static void Kill(int count)
-	{
-		Play.Wait(0.1f);
-		foreach (var enemy in Play.Enemies.Take(count)) enemy.GetComponent<Shooter>().ApplyDamage(1000);
-		Play.Wait(0.1f);
-	}
-
 	[Fact]
 	public void Every_level_picks_its_character_spawn_group_face_and_kill_goal()
 	{
@@ -45,7 +38,7 @@ public class MissionTests
 		PlayerPrefs.SetInt("myCash", 70);
 		cc.Play();
 		Play.Wait(2);
-		Kill(1);
+		Play.Kill(1);
 		Assert.Equal("57", cc.timeText.GetComponent<Text>().text);
 		Assert.Equal("70", cc.cashText.GetComponent<Text>().text);
 		Assert.Equal("1", cc.EnemiesKilled.GetComponent<Text>().text);
@@ -56,9 +49,9 @@ public class MissionTests
 	{
 		var cc = Play.Level(3);
 		cc.Play();
-		Kill(3);
+		Play.Kill(3);
 		Assert.False(cc.winDialog.activeSelf);
-		Kill(1);
+		Play.Kill(1);
 		Play.Wait(1.5f);
 		Assert.True(cc.winDialog.activeSelf);
 		Play.Wait(3);
@@ -74,11 +67,11 @@ public class MissionTests
 		cc.Play();
 		Play.Wait(0.1f);
 		Assert.Equal(10, Play.Enemies.Length);
-		Kill(8);
+		Play.Kill(8);
 		Assert.Equal(2, Play.Enemies.Length);
-		Kill(1);
+		Play.Kill(1);
 		Assert.Equal(7, Play.Enemies.Length);
-		Kill(1);
+		Play.Kill(1);
 		Play.Wait(1.5f);
 		Assert.True(cc.winDialog.activeSelf);
 	}
@@ -97,10 +90,10 @@ public class MissionTests
 	{
 		var cc = Play.Level(2);
 		cc.Play();
-		Kill(2);
+		Play.Kill(2);
 		var marker = cc.level2EndVideo[0].GetComponent<MapMarker>();
 		Assert.False(marker.isActive);
-		Kill(1);
+		Play.Kill(1);
 		Assert.True(marker.isActive);
 		Play.Move(cc.player, 30, 10);
 		Play.Wait(0.1f);
@@ -127,7 +120,7 @@ public class MissionTests
 	{
 		var cc = Play.Level(10);
 		cc.Play();
-		Kill(3);
+		Play.Kill(3);
 		Assert.True(cc.level10StartVideo[2].activeSelf);
 		Play.Wait(4);
 		Assert.False(cc.level10StartVideo[2].activeSelf);
@@ -141,7 +134,7 @@ public class MissionTests
 	{
 		var cc = Play.Level(10);
 		cc.Play();
-		Kill(3);
+		Play.Kill(3);
 		Play.Wait(23.8f);
 		Assert.Equal(1, Play.Life);
 		Play.Wait(3);
@@ -154,7 +147,7 @@ public class MissionTests
 	{
 		var cc = Play.Level(4);
 		cc.Play();
-		Kill(4);
+		Play.Kill(4);
 		Play.Wait(2);
 		Assert.Equal(0, cc.Dailog.transform.localPosition.x, 1);
 		Assert.False(cc.winDialog.activeSelf);

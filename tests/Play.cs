@@ -29,6 +29,23 @@ public static class Play
 		return Component<GameDialogs>();
 	}
 
+	/// <summary>Loads the level and presses Play, as the mission dialog does.</summary>
+	public static CustomContoller Start(int number)
+	{
+		var cc = Level(number);
+		cc.Play();
+		Wait(0.1f);
+		return cc;
+	}
+
+	/// <summary>Kills the first enemies found, as the rifle would.</summary>
+	public static void Kill(int count)
+	{
+		Wait(0.1f);
+		foreach (var enemy in Enemies.Take(count)) enemy.GetComponent<Shooter>().ApplyDamage(1000);
+		Wait(0.1f);
+	}
+
 	static void Load(int index)
 	{
 		PlayerPrefs.DeleteAll();

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal virtual Vector3 half { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
 		internal Vector3 min { get { return transform.position - half; } }
 		internal Vector3 max { get { return transform.position + half; } }
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
