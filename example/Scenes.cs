@@ -60,10 +60,12 @@ public static class Scenes
 
 	static T Asset<T>(string name) where T : UnityEngine.Object, new() { return new T { name = name }; }
 
-	static RuntimeAnimatorController Controller(string name, params string[] stateTags)
+	/// <summary>A controller from state and tag pairs; the states played once go back to the one named after them.</summary>
+	static RuntimeAnimatorController Controller(string name, string[] stateTags, string back = null, params string[] once)
 	{
 		var c = Asset<RuntimeAnimatorController>(name);
 		for (int i = 0; i + 1 < stateTags.Length; i += 2) c.tags[stateTags[i]] = stateTags[i + 1];
+		foreach (var state in once) c.exits[state] = back;
 		return c;
 	}
 
@@ -90,7 +92,7 @@ public static class Scenes
 		var flight = Engine.Prefab(Box(New("ArrowFlight"), 0.2f, 0.2f, 0.2f, true));
 		Add<Rigidbody>(flight);
 		Add<bulletCollision>(flight);
-		Add<FireController>(go, f => { f.arrow = arrow; f.animationArrow = flight; f.arrowSpawner = spawner.transform; f.combatController = combat; f.fireRate = 1; f.amITank = tank; });
+		Add<FireController>(go, f => { f.arrow = arrow; f.animationArrow = flight; f.arrowSpawner = spawner.transform; f.combatController = combat; f.fireRate = 0.5f; f.amITank = tank; });
 		return go;
 	}
 
@@ -101,7 +103,7 @@ public static class Scenes
 		return go;
 	}
 
-	static RuntimeAnimatorController EnemyController() { return Controller("Enemy", "idle", "idle", "Attacking", "attack", "React", "react"); }
+	static RuntimeAnimatorController EnemyController(string name = "Enemy") { return Controller(name, new[] { "idle", "idle", "Attacking", "attack", "React", "react" }, "Attacking", "React"); }
 
 	static Transform[] Points(string name, int count, float x, float z)
 	{
@@ -113,8 +115,8 @@ public static class Scenes
 	/// <summary>The mission scene (build index 1), driven by CustomContoller on the MainCamera.</summary>
 	public static void Mission()
 	{
-		var combat = Controller("Combat", "idle", "idle", "Attacking", "Action", "Punch2", "Action", "Kick", "Action", "magic", "Action", "React", "react");
-		var rifle = Controller("Rifle", "idle", "idle", "React", "react");
+		var combat = Controller("Combat", new[] { "idle", "idle", "Attacking", "Action", "Punch2", "Action", "Kick", "Action", "magic", "Action", "React", "react" }, "idle", "Attacking", "Punch2", "Kick", "magic", "React");
+		var rifle = Controller("Rifle", new[] { "idle", "idle", "React", "react" }, "idle", "React");
 		Box(New("Ground", y: -0.5f), 2000, 1, 2000);
 		Add<Image>(New("BloodScreen", tag: "blood"), i => i.enabled = false);
 
@@ -130,8 +132,8 @@ public static class Scenes
 		New("Extra", hud, active: false);
 		var cash = Label("Cash", null);
 
-		var enemy = Archer("Enemy", false, EnemyController(), combat);
-		var tank = Archer("Tank", true, EnemyController(), combat);
+		var enemy = Archer("Enemy", false, EnemyController(), EnemyController("Combat"));
+		var tank = Archer("Tank", true, EnemyController(), EnemyController("Combat"));
 		Add<EnemySpawner>(manager, s => { s.enabled = false; s.prefab = enemy; });
 		Add<TankSpawner>(manager, s => { s.enabled = false; s.prefab = tank; s.points = Points("TankPoint", 4, -20, 30); });
 		Add<PlayerSpawner>(manager, s => { s.enabled = false; s.prefab = Helper(EnemyController()); s.points = Points("HelperPoint", 2, 3, -3); });
@@ -333,7 +335,7 @@ public static class Scenes
 		foreach (var spot in Points("SurvivalSpawn", 3, -6, 25)) spot.gameObject.tag = "spn";
 
 		var manager = New("GameManager");
-		var enemy = Archer("Enemy", false, EnemyController(), Controller("Combat", "idle"));
+		var enemy = Archer("Enemy", false, EnemyController(), EnemyController("Combat"));
 		var police = Agent("Police", 6, 4, EnemyController(), s => { });
 		var animal = Engine.Prefab(Box(New("Animal", tag: "animal"), 1, 1, 2));
 		Add<AnimalController>(animal);

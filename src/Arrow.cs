@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An arrow or shell that FireController fires; it is removed on touching anything but its owner.
+/// An arrow or shell that FireController fires; it is removed on touching anything but its owner
+/// or another arrow.
 /// </summary>
 public class Arrow : MonoBehaviour
 {
@@ -9,7 +10,7 @@ public class Arrow : MonoBehaviour
 
 	void OnTriggerEnter (Collider other)
 	{
-		if (other.gameObject != arrowOwner)
+		if (other.gameObject != arrowOwner && !other.GetComponent<Arrow>())
 		{
 			Destroy(gameObject);
 		}

@@ -54,8 +54,8 @@ public class FireController : MonoBehaviour
     }
 	void Start ()
 	{
-		// These statics are shared by every instance, and each Start resets them.
-		isPicked = false;
+		// These statics are shared by every instance; each Start takes the rifle's state.
+		isPicked = CustomContoller.isRiflePicked;
         behiendTheHouse = false;
 		animator = GetComponent<Animator> ();
         if (LevelManager.Instance.currentLevel.player == 3) {

@@ -20,8 +20,8 @@ public class LevelManager
         new Level { levelNumber = 8, player = 2, NumOfEnemies = 6, NumOfTanks = 4, CoinsOnComplete = 300 },
         new Level { levelNumber = 9, player = 0, NumOfEnemies = 10, CoinsOnComplete = 300 },
         new Level { levelNumber = 10, player = 0, NumOfEnemies = 3, CoinsOnComplete = 350 },
-        new Level { levelNumber = 13, player = 1, NumOfEnemies = 3, CoinsOnComplete = 400 },
-        new Level { levelNumber = 15, player = 2, NumOfEnemies = 3, CoinsOnComplete = 450 },
+        new Level { levelNumber = 13, player = 1, NumOfEnemies = 0, CoinsOnComplete = 400 },
+        new Level { levelNumber = 15, player = 2, NumOfEnemies = 0, CoinsOnComplete = 450 },
         new Level { levelNumber = 22, player = 3, NumOfEnemies = 3, CoinsOnComplete = 500 },
     };
 

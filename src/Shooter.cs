@@ -1,16 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives enemies, tanks and player helpers: walks toward currentTarget until castleStoppingDistance,
-/// attacks within minAttackDistance and, at the end of each attack loop, hurts the player by
-/// damage / 100 of Life (helpers hurt no one). At 0 lives it dies once, counting a kill unless it is
-/// a helper.
+/// Drives enemies, tanks and player helpers: walks toward currentTarget until castleStoppingDistance
+/// (its agent stops no farther), attacks within minAttackDistance and, at the end of each attack loop,
+/// hurts the player by damage / 100 of Life (helpers hurt no one). The moment lives fall to 0 it dies
+/// once, counting a kill unless it is a helper.
 /// </summary>
 public class Shooter : MonoBehaviour
 {
 	public GameObject currentTarget;
 	public bool amIPlayerHelper;
-	public float lives = 20;
+	public float lives
+	{
+		get { return life; }
+		// The moment lives fall to 0 or below is kept, even if they are set again before Update.
+		set { life = value; isDead |= life <= 0; }
+	}
 	public float damage = 1;
 	public float minAttackDistance = 10;
 	public float castleStoppingDistance = 8;
@@ -19,6 +24,7 @@ public class Shooter : MonoBehaviour
 	Animator animator;
 	NavMeshAgent agent;
 	PlayerHealthSystem health;
+	float life = 20;
 	int attackLoop;
 	bool isDead;
 
@@ -31,22 +37,22 @@ public class Shooter : MonoBehaviour
 
 	void Update ()
 	{
-		if (lives <= 0)
+		if (isDead)
 		{
-			if (!isDead)
+			if (!amIPlayerHelper)
 			{
-				isDead = true;
-				if (!amIPlayerHelper)
-				{
-					CustomContoller.enemyCounter++;
-				}
-				Destroy(gameObject);
+				CustomContoller.enemyCounter++;
 			}
+			Destroy(gameObject);
 			return;
 		}
 		if (!currentTarget)
 		{
 			return;
+		}
+		if (agent.stoppingDistance > castleStoppingDistance)
+		{
+			agent.stoppingDistance = castleStoppingDistance;
 		}
 		float distance = Vector3.Distance(transform.position, currentTarget.transform.position);
 		if (distance > castleStoppingDistance)
@@ -61,9 +67,14 @@ public class Shooter : MonoBehaviour
 				animator.SetBool("Attacking", true);
 				attackLoop = 0;
 			}
-			// One hit per loop of the attack animation, at its end.
-			float time = animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
-			if (time % 1 >= 0.95f && (int)time >= attackLoop)
+			// One hit per loop of the attack animation, at its end; the count starts over with the state.
+			AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+			float time = state.normalizedTime;
+			if (!state.IsName("Attacking"))
+			{
+				attackLoop = 0;
+			}
+			else if (time % 1 >= 0.95f && (int)time >= attackLoop)
 			{
 				attackLoop = (int)time + 1;
 				isPlayerHitted = true;

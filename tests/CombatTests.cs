@@ -105,7 +105,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void Melee_hits_take_7_off_an_enemy_5_off_an_animal_and_five_in_a_row_fell_a_tree()
+	public void Melee_hits_take_7_off_an_enemy_5_off_an_animal_only_during_the_attack_and_five_in_a_row_fell_a_tree()
 	{
 		var cc = Play.Start(3);
 		var fight = cc.player.GetComponent<FightController>();
@@ -113,6 +113,11 @@ public class CombatTests
 		var ahead = new Vector3(0, 0, 0.62f);
 		fight.Punch(false);
 		var enemy = Play.Enemies[0];
+		Place(enemy, fight.rightHand.transform.position + ahead);
+		Play.Wait(1 / 30f);
+		Assert.Equal(13, enemy.GetComponent<Shooter>().lives);
+		Place(enemy, new Vector3(0, 0, 500));
+		Play.Wait(1.1f);
 		Place(enemy, fight.rightHand.transform.position + ahead);
 		Play.Wait(1 / 30f);
 		Assert.Equal(13, enemy.GetComponent<Shooter>().lives);
@@ -138,16 +143,37 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void The_hero_reacts_to_a_hit_unless_the_rifle_is_held()
+	public void The_hero_reacts_to_each_hit_unless_the_rifle_is_held()
 	{
 		var cc = Play.Start(3);
-		Play.Wait(5);
-		Assert.True(cc.player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("React"));
+		foreach (var extra in Play.Enemies.Skip(1)) extra.GetComponent<Shooter>().ApplyDamage(100);
+		Assert.Equal(1, Reacts(cc, 5));
+		var enemy = Play.Enemies[0];
+		var at = enemy.transform.position;
+		Place(enemy, new Vector3(0, 0, 500));
+		Assert.Equal(0, Reacts(cc, 1.5f));
+		Assert.True(cc.player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("idle"));
+		Place(enemy, at);
+		Assert.Equal(1, Reacts(cc, 1.5f));
 		cc = Play.Start(3);
 		cc.GunPickAndHolster();
-		Play.Wait(5);
+		Assert.Equal(0, Reacts(cc, 5));
 		Assert.True(Play.Life < 1);
-		Assert.False(cc.player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("React"));
+	}
+
+	/// <summary>Counts the times the hero goes into React over the seconds given.</summary>
+	static int Reacts(CustomContoller cc, float seconds)
+	{
+		var animator = cc.player.GetComponent<Animator>();
+		int reacts = 0;
+		bool reacting = animator.GetCurrentAnimatorStateInfo(0).IsName("React");
+		for (int frame = (int)(seconds * 30); frame > 0; frame--)
+		{
+			Play.Wait(1 / 30f);
+			if (!reacting && animator.GetCurrentAnimatorStateInfo(0).IsName("React")) reacts++;
+			reacting = animator.GetCurrentAnimatorStateInfo(0).IsName("React");
+		}
+		return reacts;
 	}
 
 	[Fact]
@@ -158,14 +184,20 @@ public class CombatTests
 		Play.Wait(4);
 		cc.GunPickAndHolster();
 		var arrows = new HashSet<GameObject>();
+		float nearest = 100;
 		bool flashed = false;
 		for (int frame = 0; frame < 90; frame++)
 		{
 			Play.Wait(1 / 30f);
-			if (GameObject.Find("Arrow(Clone)") is GameObject arrow) arrows.Add(arrow);
+			if (GameObject.Find("Arrow(Clone)") is GameObject arrow)
+			{
+				arrows.Add(arrow);
+				nearest = System.Math.Min(nearest, Vector3.Distance(arrow.transform.position, cc.player.transform.position));
+			}
 			flashed |= GameObject.FindWithTag("blood").GetComponent<Image>().enabled;
 		}
-		Assert.InRange(arrows.Count, 2, 4);
+		Assert.Equal(3, arrows.Count);
+		Assert.True(nearest < 1.5f);
 		Assert.True(flashed);
 	}
 
@@ -198,19 +230,31 @@ public class CombatTests
 	{
 		var cc = Play.Start(1);
 		Play.Wait(1);
-		var enemy = GameObject.FindGameObjectWithTag("Enemy");
+		var enemy = Play.Enemies[0];
 		var shooter = enemy.GetComponent<Shooter>();
+		foreach (var extra in Play.Enemies.Skip(1)) extra.GetComponent<Shooter>().ApplyDamage(100);
 		enemy.GetComponent<NavMeshAgent>().enabled = false;
-		enemy.transform.rotation = Quaternion.Euler(0, 100, 0);
-		Play.Wait(1 / 30f);
-		Assert.Equal(new[] { 1f, 5, 6, 6 }, new[] { shooter.damage, shooter.lives, shooter.minAttackDistance, shooter.castleStoppingDistance });
 		enemy.transform.rotation = Quaternion.Euler(0, 250, 0);
 		Play.Wait(1 / 30f);
 		Assert.Equal(new[] { 120f, 10, 10 }, new[] { shooter.damage, shooter.minAttackDistance, shooter.castleStoppingDistance });
+
+		// Coming in from here it turns away from the player (yaw under 200): it closes to 6 and hits lightly.
+		enemy.GetComponent<NavMeshAgent>().enabled = true;
+		enemy.transform.position = cc.player.transform.position + new Vector3(-12, 0, 20);
+		Play.Wait(6);
+		Assert.Equal(new[] { 1f, 5, 6, 6 }, new[] { shooter.damage, shooter.lives, shooter.minAttackDistance, shooter.castleStoppingDistance });
+		Assert.InRange(Vector3.Distance(enemy.transform.position, cc.player.transform.position), 5.9f, 6.1f);
+		Assert.True(Play.Life < 1);
+		var fight = cc.player.GetComponent<FightController>();
+		fight.Punch(false);
+		Place(enemy, fight.rightHand.transform.position + cc.player.transform.forward * 0.62f);
+		Play.Wait(0.1f);
+		Assert.True(enemy == null);
+		Assert.Equal(3, CustomContoller.enemyCounter);
 	}
 
 	[Fact]
-	public void Enemies_close_in_attack_in_range_hurt_the_player_and_count_when_killed()
+	public void Enemies_close_in_attack_in_range_hurt_the_player_again_after_a_react_and_count_when_killed()
 	{
 		var cc = Play.Start(3);
 		var enemy = Play.Enemies[1];
@@ -219,10 +263,15 @@ public class CombatTests
 		Assert.InRange(Vector3.Distance(enemy.transform.position, cc.player.transform.position), 7.5f, 8.1f);
 		Assert.True(enemy.GetComponent<Animator>().GetBool("Attacking"));
 		Assert.True(Play.Life < 1);
+		foreach (var other in Play.Enemies.Where(e => e != enemy)) other.GetComponent<Shooter>().ApplyDamage(100);
+		float life = Play.Life;
+		enemy.GetComponent<Animator>().Play("React");
+		Play.Wait(2.5f);
+		Assert.True(Play.Life < life);
 		enemy.GetComponent<Shooter>().ApplyDamage(20);
 		Play.Wait(0.1f);
 		Assert.True(enemy == null);
-		Assert.Equal(1, CustomContoller.enemyCounter);
+		Assert.Equal(4, CustomContoller.enemyCounter);
 	}
 
 	[Fact]

@@ -61,16 +61,18 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Levels_8_and_9_send_a_second_wave_after_nine_kills_and_count_tanks()
+	public void Levels_8_and_9_send_a_second_wave_after_nine_kills_that_keeps_the_rifle_flash_and_count_tanks()
 	{
 		var cc = Play.Level(8);
 		cc.Play();
+		cc.GunPickAndHolster();
 		Play.Wait(0.1f);
 		Assert.Equal(10, Play.Enemies.Length);
 		Play.Kill(8);
 		Assert.Equal(2, Play.Enemies.Length);
 		Play.Kill(1);
 		Assert.Equal(7, Play.Enemies.Length);
+		Assert.True(FireController.isPicked);
 		Play.Kill(1);
 		Play.Wait(1.5f);
 		Assert.True(cc.winDialog.activeSelf);

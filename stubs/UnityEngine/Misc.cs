@@ -8,8 +8,10 @@ namespace UnityEngine
 	/// <summary>An animator controller asset: the default state and each state's tag.</summary>
 	public class RuntimeAnimatorController : Object
 	{
-		public string defaultState = "idle";
+		internal string defaultState = "idle";
 		public Dictionary<string, string> tags = new Dictionary<string, string>();
+		/// <summary>For a state that plays once, the state it goes to after one loop.</summary>
+		public Dictionary<string, string> exits = new Dictionary<string, string>();
 	}
 
 	public struct AnimatorStateInfo
@@ -41,7 +43,11 @@ namespace UnityEngine
 			if (controller != null && state != null) controller.tags.TryGetValue(state, out tag);
 			return new AnimatorStateInfo { state = state, stateTag = tag, normalizedTime = seconds };
 		}
-		internal override void Tick() { seconds += Time.deltaTime; }
+		internal override void Tick()
+		{
+			seconds += Time.deltaTime;
+			if (seconds >= 1 && controller != null && state != null && controller.exits.TryGetValue(state, out var next)) Play(next);
+		}
 		internal override void Cloned() { bools = new Dictionary<string, bool>(bools); }
 	}
 
