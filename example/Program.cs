@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,7 +53,11 @@ public static class Program
 				var type = typeof(CustomContoller).Assembly.GetType(name[0]);
 				var method = type.GetMethod(name[1]);
 				var args = method.GetParameters().Select((p, i) => Convert.ChangeType(words[2 + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-				method.Invoke(UnityEngine.Object.FindObjectOfType(type), args);
+				var pressed = UnityEngine.Object.FindObjectOfType(type);
+				if (!pressed) throw new FormatException();
+				// An exception inside the button's method is logged as the engine logs one in a callback.
+				try { method.Invoke(pressed, args); }
+				catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 				break;
 			case "move":
 				var go = GameObject.Find(words[1]);
@@ -75,12 +80,14 @@ public static class Program
 		}
 	}
 
-	/// <summary>Loads a scene: it replaces the old one at the end of a frame and wakes in the next.</summary>
+	/// <summary>
+	/// Loads a scene: it replaces the old one at the end of a frame and wakes in the next; what its
+	/// Awake turns on starts in the third, before any button can be pressed.
+	/// </summary>
 	static void Load(int index)
 	{
 		Application.LoadLevel(index);
-		Engine.Step(Frame);
-		Engine.Step(Frame);
+		for (int i = 0; i < 3; i++) Engine.Step(Frame);
 	}
 
 	/// <summary>Prints a log line; a line that repeats is counted instead of printed again.</summary>
@@ -125,6 +132,7 @@ public static class Program
 				("times up", gd.timesup), ("game over", gd.gameover), ("paused", gd.paused), ("loading", gd.loading)));
 		}
 		Console.WriteLine("enemies at " + string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy").Select(e => e.name.Replace("(Clone)", "") + " " + e.transform.position)));
+		Console.WriteLine("arrows at " + string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Arrow)).Select(a => ((Arrow)a).transform.position)));
 		Console.WriteLine("timeScale " + Time.timeScale + ", myCash " + PlayerPrefs.GetInt("myCash") + ", LevelOpen " + PlayerPrefs.GetInt("LevelOpen"));
 	}
 }

@@ -13,6 +13,7 @@ public static class Scenes
 		Engine.AddScene(0, "MainMenu", () => { });
 		Engine.AddScene(1, "Mission", Mission);
 		Engine.AddScene(2, "Survival", Survival);
+		Engine.AddScene(3, "Survival2", Survival);
 	}
 
 	static GameObject New(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true, string tag = "Untagged")
@@ -339,7 +340,7 @@ public static class Scenes
 		var police = Agent("Police", 6, 4, EnemyController(), s => { });
 		var animal = Engine.Prefab(Box(New("Animal", tag: "animal"), 1, 1, 2));
 		Add<AnimalController>(animal);
-		Add<EnemySpawner>(manager, s => { s.enabled = false; s.prefab = enemy; });
+		Add<EnemySpawner>(manager, s => { s.enabled = false; s.prefab = enemy; s.Player = forms[0]; });
 		Add<PlayerSpawner>(manager, s => { s.enabled = false; s.prefab = Helper(EnemyController()); s.points = Points("HelperPoint", 2, 3, -3); });
 		Add<PoliceSpawner>(manager, s => { s.prefab = police; s.points = Points("PolicePoint", 2, 30, 0); s.Player = forms[0]; });
 		Add<AnimalSpawner>(manager, s => { s.prefab = animal; s.points = Points("AnimalPoint", 2, -30, 0); s.Player = forms[0]; });
@@ -352,12 +353,15 @@ public static class Scenes
 			d.gameover = New("GameOverDialog", active: false); d.paused = New("PausedDialog", active: false); d.allBG = New("DialogBackground", active: false);
 			d.btn_Shoot = Ui("ShootButton", active: false); d.btn_Simple = Ui("SimpleButton"); d.btn_Wolf = Ui("WolfButton");
 			d.fighter = forms[0]; d.gameManager = manager; d.simpleBoy = forms[0]; d.wolfBoy = forms[1]; d.wolf = forms[2];
-			d.simpleBoyControlls = New("SimpleBoyControls", active: false); d.wolfBoyControlls = New("WolfBoyControls", active: false); d.wolfControlls = New("WolfControls", active: false);
+			d.simpleBoyControlls = New("SimpleBoyControls"); d.wolfBoyControlls = New("WolfBoyControls", active: false); d.wolfControlls = New("WolfControls", active: false);
 			d.face = Ui("Face"); d.video = New("Video"); d.joyStick = New("Joystick", active: false); d.MD = missions;
 			d.dailauge1 = New("Intro1"); d.dialauge2 = New("Intro2", x: 810);
 			d.heathBar = New("HealthBar", active: false); d.btn_Paused = New("PauseButton");
 			d.simpleImage = Asset<Sprite>("Boy"); d.wBoyImage = Asset<Sprite>("WolfBoy"); d.wolfImage = Asset<Sprite>("Wolf");
 			d.isServivalMode = true; d.Cam = cam; d.loading = New("Loading", active: false);
+			// The scene starts as the form changes leave it for the first form, the simple boy.
+			d.face.GetComponent<Image>().sprite = d.simpleImage;
+			d.GetComponent<JoystickEvent>().person = forms[0];
 		});
 	}
 }

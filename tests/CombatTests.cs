@@ -69,6 +69,7 @@ public class CombatTests
 		var cc = Play.Start(6);
 		Play.Move(cc.player, -30, 0);
 		Play.Wait(2);
+		Assert.Null(GameObject.Find("Goal"));
 		Assert.False(cc.winDialog.activeSelf);
 	}
 

@@ -232,8 +232,11 @@ public class MissionTests
 		Play.Wait(0.1f);
 		Assert.Equal(2, LevelManager.Instance.currentLevel.levelNumber);
 		Assert.Equal(1, Application.loadedLevel);
-		Play.Component<CustomContoller>().Replay();
+		cc = Play.Component<CustomContoller>();
+		cc.Replay();
 		Play.Wait(0.1f);
+		Assert.True(cc == null);
+		Assert.False(Play.Component<CustomContoller>().loading.activeSelf);
 		Assert.Equal(2, LevelManager.Instance.currentLevel.levelNumber);
 		Play.Component<CustomContoller>().Home();
 		Play.Wait(0.1f);

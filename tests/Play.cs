@@ -48,9 +48,10 @@ public static class Play
 
 	static void Load(int index)
 	{
-		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("myCash", 0);
+		PlayerPrefs.SetInt("LevelOpen", 0);
 		Application.LoadLevel(index);
-		Wait(2 / 30f);
+		Wait(3 / 30f);
 		Log.Clear();
 	}
 

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { pingPong }
 	public enum EaseType { linear, easeOutBounce, spring }
 
 	string kind;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -90,6 +91,9 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Every component of the type on active scene objects.</summary>
+		public static Object[] FindObjectsOfType(Type type) { return Engine.components.Where(c => type.IsInstanceOfType(c) && c.live).ToArray(); }
+
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
 		{
@@ -127,7 +131,7 @@ namespace UnityEngine
 		internal GameObject(string name, object bare) { this.name = name; Engine.objects.Add(this); }
 
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		internal bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool inScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
 		public void SetActive(bool value) { active = value; }
 
@@ -164,7 +168,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>() where T : Component
+		internal T[] GetComponents<T>() where T : Component
 		{
 			var all = new List<T>();
 			foreach (var c in components)
@@ -185,8 +189,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { Engine.Send(this, methodName, false, null, false); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, true, value, false); }
+		internal void SendMessage(string methodName) { Engine.Send(this, methodName, false, null, false); }
+		internal void SendMessage(string methodName, object value) { Engine.Send(this, methodName, true, value, false); }
 		public void SendMessageUpwards(string methodName) { Engine.Send(this, methodName, false, null, true); }
 		public void SendMessageUpwards(string methodName, object value) { Engine.Send(this, methodName, true, value, true); }
 
@@ -263,7 +267,7 @@ namespace UnityEngine
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
@@ -278,7 +282,7 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 

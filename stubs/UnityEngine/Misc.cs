@@ -68,14 +68,14 @@ namespace UnityEngine
 		}
 	}
 
-	public static class Screen
+	internal static class Screen
 	{
 		public static int width = 800, height = 480;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
+		internal float fieldOfView = 60;
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			var scale = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) / (Screen.height / 2f);
@@ -96,7 +96,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, timeScale = 1;
+		public static float deltaTime, timeScale = 1;
+		internal static float time;
 	}
 
 	public static class PlayerPrefs
@@ -104,7 +105,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		public static int GetInt(string key) { return ints.TryGetValue(key, out var v) ? v : 0; }
 		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static void DeleteAll() { ints.Clear(); }
 	}
 
 	public static class Application
@@ -112,7 +112,7 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static void LoadLevel(int index)
 		{
-			if (!Engine.HasScene(index)) Debug.LogError("Scene '" + index + "' couldn't be loaded because it has not been added to the build settings");
+			if (!Engine.HasScene(index)) Debug.LogError("build index " + index + " holds no scene");
 			else Engine.pendingScene = index;
 		}
 		public static void LoadLevel(string name) { LoadLevel(Engine.SceneIndex(name)); }

@@ -41,8 +41,8 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
-		public Vector3 velocity;
+		internal float mass = 1;
+		internal Vector3 velocity;
 		public bool useGravity = true, isKinematic;
 		public void AddForce(Vector3 force) { velocity += force / mass * 0.02f; }
 		internal override void Tick()
