@@ -5,12 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>An animator controller asset: the default state and each state's tag.</summary>
+	/// <summary>
+	/// An animator controller asset: the default state, each state's tag and, for a state that plays
+	/// once, the state it goes to after one loop.
+	/// </summary>
 	public class RuntimeAnimatorController : Object
 	{
 		internal string defaultState = "idle";
 		public Dictionary<string, string> tags = new Dictionary<string, string>();
-		/// <summary>For a state that plays once, the state it goes to after one loop.</summary>
 		public Dictionary<string, string> exits = new Dictionary<string, string>();
 	}
 
