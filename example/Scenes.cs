@@ -117,7 +117,7 @@ public static class Scenes
 	public static void Mission()
 	{
 		var combat = Controller("Combat", new[] { "idle", "idle", "Attacking", "Action", "Punch2", "Action", "Kick", "Action", "magic", "Action", "React", "react" }, "idle", "Attacking", "Punch2", "Kick", "magic", "React");
-		var rifle = Controller("Rifle", new[] { "idle", "idle", "React", "react" }, "idle", "React");
+		var rifle = Controller("Rifle", new[] { "idle", "idle", "React", "react" });
 		Box(New("Ground", y: -0.5f), 2000, 1, 2000);
 		Add<Image>(New("BloodScreen", tag: "blood"), i => i.enabled = false);
 
