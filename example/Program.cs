@@ -127,12 +127,12 @@ public static class Program
 		}
 		if (gd)
 		{
-			Console.WriteLine("fighter " + gd.fighter.name + (gd.fighter.activeSelf ? " shown" : " hidden") + ", shoot button " + (gd.btn_Shoot.activeSelf ? "shown" : "hidden"));
+			Console.WriteLine("fighter " + gd.fighter.name + (gd.fighter.activeSelf ? " shown" : " hidden") + " at " + gd.fighter.transform.position + ", shoot button " + (gd.btn_Shoot.activeSelf ? "shown" : "hidden"));
 			Console.WriteLine("dialogs: " + Shown(("mission", gd.MD), ("success", gd.success), ("failed \"" + gd.failed.transform.GetChild(0).GetComponent<Text>().text + "\"", gd.failed),
 				("times up", gd.timesup), ("game over", gd.gameover), ("paused", gd.paused), ("loading", gd.loading)));
 		}
 		Console.WriteLine("enemies at " + string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy").Select(e => e.name.Replace("(Clone)", "") + " " + e.transform.position)));
 		Console.WriteLine("arrows at " + string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Arrow)).Select(a => ((Arrow)a).transform.position)));
-		Console.WriteLine("timeScale " + Time.timeScale + ", myCash " + PlayerPrefs.GetInt("myCash") + ", LevelOpen " + PlayerPrefs.GetInt("LevelOpen"));
+		Console.WriteLine("timeScale " + Time.timeScale + ", myCash " + PlayerPrefs.GetInt("myCash") + ", LevelOpen " + PlayerPrefs.GetInt("LevelOpen") + ", volume " + AudioListener.volume);
 	}
 }
