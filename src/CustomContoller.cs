@@ -38,6 +38,7 @@ public class CustomContoller : MonoBehaviour
     private bool IsDailogeCame = false;
 
     private bool IsVideoPlayed = false;
+    private bool IsLevelWon = false;
 
     private bool isSceneStarted;
 
@@ -412,7 +413,7 @@ public class CustomContoller : MonoBehaviour
 
         }
         // Levels 3 to 7 end as soon as the kill goal is met; StartCoroutine runs every frame from
-        // then on, so levelComplete guards its own one-time steps.
+        // then on, so levelComplete and LevelSuccess guard their own one-time steps.
         if (LevelManager.Instance.currentLevel.levelNumber == 3 || LevelManager.Instance.currentLevel.levelNumber == 4 || LevelManager.Instance.currentLevel.levelNumber == 5 || LevelManager.Instance.currentLevel.levelNumber == 6 || LevelManager.Instance.currentLevel.levelNumber == 7)
         {
             if (enemyCounter >= LevelManager.Instance.currentLevel.NumOfEnemies + LevelManager.Instance.currentLevel.NumOfTanks)
@@ -523,8 +524,14 @@ public class CustomContoller : MonoBehaviour
     }
     public void LevelSuccess()
     {
+        // Update starts levelComplete every frame once the goal is met and Skip can be pressed
+        // again, so only the first call grants the ad, the coins and the unlock.
+        if (IsLevelWon)
+        {
+            return;
+        }
+        IsLevelWon = true;
         GoogleMobileAdsDemoScript.ShowInterstitial();
-        // The coin reward is added again on each call, so the win path must reach here only once.
         PlayerPrefs.SetInt("myCash", PlayerPrefs.GetInt("myCash") + LevelManager.Instance.currentLevel.CoinsOnComplete);
         
         // Only raises the unlocked level; replaying an earlier level never lowers it.

@@ -245,14 +245,15 @@ public class FightController : MonoBehaviour
 	{
 		Targets = GameObject.FindGameObjectsWithTag (attackTag);
 		float targetDistance = Mathf.Infinity;
+		bool canRetarget = currentTarget == null || Vector3.Distance(Player.transform.position, currentTarget.position) > 50;
 		foreach (GameObject Target  in Targets) {
 
-			// The tag search runs every frame. A closer object takes over only while there is no
-			// target or the current one is more than 50 units away, so a nearby target is kept
+			// The tag search runs every frame. The nearest object takes over only while there was
+			// no target or the current one was more than 50 units away, so a nearby target is kept
 			// even when another object comes closer.
 			if (Vector3.Distance (Player.transform.position, Target.transform.position) < targetDistance && Target != null) {
 				targetDistance = Vector3.Distance (Player.transform.position, Target.transform.position);
-                if (currentTarget == null || (currentTarget != null && Vector3.Distance(Player.transform.position, currentTarget.position) > 50))
+                if (canRetarget)
                 {
                     currentTarget = Target.transform;
                 }

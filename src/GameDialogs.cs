@@ -281,6 +281,7 @@ public class GameDialogs : MonoBehaviour {
     }
     public void Btn_Main()
     {
+        AudioListener.volume = 1f;
         Application.LoadLevel(0);
     }
 
@@ -288,6 +289,7 @@ public class GameDialogs : MonoBehaviour {
     {
         // Static, so the value is still set in the reloaded scene.
         restartcar = true;
+        AudioListener.volume = 1f;
         Application.LoadLevel(Application.loadedLevel);
         loading.SetActive(true);
     }
@@ -295,6 +297,7 @@ public class GameDialogs : MonoBehaviour {
     public void Btn_Next()
     {
         // Always loads build index 2, whatever the current level is.
+        AudioListener.volume = 1f;
         Application.LoadLevel(2);
         print("Application");
     }
@@ -307,8 +310,8 @@ public class GameDialogs : MonoBehaviour {
     }
 
     /// <summary>
-    /// Does nothing if the boy is already active. transfarmCount is not updated here or in
-    /// TransfarmWBoy and TransfarmWolf.
+    /// Does nothing if the boy is already active. Here and in TransfarmWBoy and TransfarmWolf,
+    /// transfarmCount is set to the form's place in Transfarm's cycle.
     /// </summary>
     public void TransfarmSimple()
     {
@@ -331,6 +334,7 @@ public class GameDialogs : MonoBehaviour {
             btn_Simple.GetComponent<Image>().color = Color.gray;
 			btn_Shoot.GetComponent<Image>().color = Color.white;
 			btn_Wolf.GetComponent<Image>().color = Color.white;
+			transfarmCount = 1;
 			fighter = simpleBoy;
 			// The spawners, joystick and camera all have to point at the new form, or they keep
 			// following the hidden one.
@@ -379,6 +383,7 @@ public class GameDialogs : MonoBehaviour {
 			wolfControlls.SetActive(false);
 			face.GetComponent<Image>().sprite = wBoyImage;
 
+			transfarmCount = 2;
 			fighter = wolfBoy;
 			gameManager.GetComponent<EnemySpawner>().Player = wolfBoy;
             gameManager.GetComponent<PoliceSpawner>().Player = wolfBoy;
@@ -411,6 +416,7 @@ public class GameDialogs : MonoBehaviour {
 			btn_Shoot.GetComponent<Image>().color = Color.white;
 			btn_Wolf.GetComponent<Image>().color = Color.gray;
 
+			transfarmCount = 3;
 			fighter = wolf;
 			gameManager.GetComponent<EnemySpawner>().Player = wolf;
             gameManager.GetComponent<PoliceSpawner>().Player = wolf;
@@ -452,6 +458,9 @@ public class GameDialogs : MonoBehaviour {
                face.GetComponent<Image>().sprite = wBoyImage;
 
                 fighter = wolfBoy;
+                gameManager.GetComponent<EnemySpawner>().Player = wolfBoy;
+                gameManager.GetComponent<PoliceSpawner>().Player = wolfBoy;
+                gameManager.GetComponent<AnimalSpawner>().Player = wolfBoy;
                 GetComponent<JoystickEvent>().person = wolfBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", wolfBoy.transform.GetChild(2));
 
@@ -463,6 +472,9 @@ public class GameDialogs : MonoBehaviour {
             {
                 transfarmCount = 3;
                 fighter = wolf;
+                gameManager.GetComponent<EnemySpawner>().Player = wolf;
+                gameManager.GetComponent<PoliceSpawner>().Player = wolf;
+                gameManager.GetComponent<AnimalSpawner>().Player = wolf;
                 GetComponent<JoystickEvent>().person = wolf;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", wolf.transform.GetChild(2));
 
@@ -481,6 +493,9 @@ public class GameDialogs : MonoBehaviour {
             {
                 transfarmCount = 1;
                 fighter = simpleBoy;
+                gameManager.GetComponent<EnemySpawner>().Player = simpleBoy;
+                gameManager.GetComponent<PoliceSpawner>().Player = simpleBoy;
+                gameManager.GetComponent<AnimalSpawner>().Player = simpleBoy;
                 GetComponent<JoystickEvent>().person = simpleBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", simpleBoy.transform.GetChild(2));
 
@@ -507,6 +522,9 @@ public class GameDialogs : MonoBehaviour {
                 face.GetComponent<Image>().sprite = wBoyImage;
 
                 fighter = wolfBoy;
+                gameManager.GetComponent<EnemySpawner>().Player = wolfBoy;
+                gameManager.GetComponent<PoliceSpawner>().Player = wolfBoy;
+                gameManager.GetComponent<AnimalSpawner>().Player = wolfBoy;
                 GetComponent<JoystickEvent>().person = wolfBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", wolfBoy.transform.GetChild(2));
 
@@ -518,6 +536,9 @@ public class GameDialogs : MonoBehaviour {
             {
                 transfarmCount = 1;
                 fighter = simpleBoy;
+                gameManager.GetComponent<EnemySpawner>().Player = simpleBoy;
+                gameManager.GetComponent<PoliceSpawner>().Player = simpleBoy;
+                gameManager.GetComponent<AnimalSpawner>().Player = simpleBoy;
                 GetComponent<JoystickEvent>().person = simpleBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", simpleBoy.transform.GetChild(2));
 

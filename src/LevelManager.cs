@@ -34,8 +34,8 @@ public class LevelManager
 }
 
 /// <summary>
-/// One entry of the level table. completeDialogArivalTime must stay above 0: the win waits for it
-/// in scaled time, which LevelSuccess then stops, so the win is granted once.
+/// One entry of the level table. completeDialogArivalTime is the wait, in scaled time, from the goal
+/// to the win.
 /// </summary>
 public class Level
 {

@@ -42,25 +42,30 @@ public class PlayerHealthSystem : MonoBehaviour {
 		if(Life!= 1){
 			greenBar.fillAmount = Life;
 		}
-		if(bloodLife != 0){
+		if(bloodLife != 1){
 			bloodBar.fillAmount = bloodLife;
 		}
-		// Both bars are clamped to 0, so either one running out shows both as empty.
+		// Both bars are clamped to 0, so either one running out shows both as empty. The
+		// condition holds on every later frame; isDead lets the failure start only once.
 		if(Life<=0 || bloodLife <=0){
 			Life = 0;
 			bloodLife = 0;
-			StartCoroutine(levelFail());
+			if(!isDead){
+				isDead = true;
+				StartCoroutine(levelFail());
+			}
 		}
 	}
 
 	void findCurrentTarget(){
 		Targets = GameObject.FindGameObjectsWithTag (attackTag);
 		float minDist = Mathf.Infinity;
+		bool canRetarget = !currentTarget || Vector3.Distance (transform.position, currentTarget.position) > 52f;
 	foreach (GameObject current in Targets) {
 			if(Vector3.Distance(transform.position, current.transform.position)<minDist && current!=null){
 				minDist = Vector3.Distance(transform.position, current.transform.position);
 				// Keeps the current target unless it is more than 52 units away.
-				if (!currentTarget || (currentTarget && Vector3.Distance (transform.position, currentTarget.position) > 52f)) {
+				if (canRetarget) {
 					currentTarget = current.transform;
 				}
 			}	

@@ -141,6 +141,15 @@ public class CombatTests
 		}
 		Assert.Equal("done", tree.tag);
 		Assert.NotNull(tree.transform.GetChild(0).GetComponent<Rigidbody>());
+
+		cc = Play.Start(3);
+		var enemies = Play.Enemies;
+		foreach (var far in enemies) Place(far, new Vector3(0, 0, 500));
+		Play.Wait(1 / 30f);
+		Place(enemies[1], new Vector3(0, 0, 40));
+		Place(enemies[2], new Vector3(2, 0, 0));
+		Play.Wait(1 / 30f);
+		Assert.Same(enemies[2].transform, cc.player.GetComponent<FightController>().currentTarget);
 	}
 
 	[Fact]

@@ -58,6 +58,13 @@ public class MissionTests
 		Assert.Equal(150, PlayerPrefs.GetInt("myCash"));
 		Assert.Equal(4, PlayerPrefs.GetInt("LevelOpen"));
 		Assert.Equal(0, Time.timeScale);
+		cc = Play.Start(3);
+		foreach (var enemy in Play.Enemies) enemy.GetComponent<Shooter>().ApplyDamage(1000);
+		cc.PauseGame();
+		Play.Wait(3);
+		cc.ResumeGame();
+		Play.Wait(2);
+		Assert.Equal(150, PlayerPrefs.GetInt("myCash"));
 	}
 
 	[Fact]
@@ -203,8 +210,10 @@ public class MissionTests
 		Assert.True(cc.player == null);
 		Assert.Same(cc.gameManager.transform, GameObject.Find("DieEffect(Clone)").transform.parent);
 		Assert.False(cc.loseDialog.activeSelf);
-		Play.Wait(2.5f);
+		Play.Wait(2.2f);
+		Engine.Step(0.3f);
 		Assert.True(cc.loseDialog.activeSelf);
+		Assert.Single(Play.Log, "Ads: interstitial shown");
 		Assert.Equal(0, Time.timeScale);
 	}
 
