@@ -30,7 +30,6 @@ public class FightController : MonoBehaviour
 
 	int treeCutcounter ;
 	int treeCutted;
-	int random;
 
 	bool isDone ;
     bool isMagicSent;
@@ -91,8 +90,7 @@ public class FightController : MonoBehaviour
             {
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    Vector3 pos = new Vector3(contact.point.x, contact.point.y, contact.point.z);
-                    GameObject thit = (GameObject)Instantiate(byteEffect, pos, col.collider.transform.rotation);
+                    GameObject thit = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
                     // Effects are parented under the GameManager object, so that object must exist
                     // in the scene.
                     thit.transform.parent = GameObject.Find("GameManager").transform;
@@ -107,8 +105,7 @@ public class FightController : MonoBehaviour
             {
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    Vector3 pos = new Vector3(contact.point.x, contact.point.y, contact.point.z);
-                    GameObject thit = (GameObject)Instantiate(byteEffect, pos, col.collider.transform.rotation);
+                    GameObject thit = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
                     thit.transform.parent = GameObject.Find("GameManager").transform;
                 }
                 // Animals lose 5 lives per hit, against 7 for enemies.
@@ -140,20 +137,12 @@ public class FightController : MonoBehaviour
                 }
                 else
                 {
-                    // This local hides the field of the same name and is always 1, so the counter
-                    // rises on every qualifying hit.
-                    int random = 1;
-                    if (random == 1)
-                    {
-                        random = 2;
-                        treeCutcounter++;
-                    }
+                    treeCutcounter++;
                 }
 
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    Vector3 pos = new Vector3(contact.point.x, contact.point.y, contact.point.z);
-                    GameObject thit = (GameObject)Instantiate(woodEffect, pos, col.collider.transform.rotation);
+                    GameObject thit = (GameObject)Instantiate(woodEffect, contact.point, col.collider.transform.rotation);
                     thit.transform.parent = GameObject.Find("GameManager").transform;
                     print("treeCutcounter = " + treeCutcounter);
                 }

@@ -59,7 +59,7 @@ public class FireController : MonoBehaviour
         behiendTheHouse = false;
 		animator = GetComponent<Animator> ();
         if (LevelManager.Instance.currentLevel.player == 3) {
-			GetComponent<FireController> ().enabled = false;
+			enabled = false;
 		}
 
 
@@ -70,8 +70,8 @@ public class FireController : MonoBehaviour
 	{
 		if (amITank) {
 			Vector3 fwd = arrowSpawner.TransformDirection (Vector3.forward * 10);
-			Debug.DrawRay (arrowSpawner.position + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z), fwd, Color.red);
-			if (Physics.Raycast (arrowSpawner.position + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z), fwd, out hit, 10)) {
+			Debug.DrawRay (arrowSpawner.position + frontoffSets, fwd, Color.red);
+			if (Physics.Raycast (arrowSpawner.position + frontoffSets, fwd, out hit, 10)) {
 				// A shot fires near the end of each animation loop, when the normalized time's
 				// fraction is 0.95 or more. Tanks also need the forward ray, 10 units long, to hit
 				// something that is not the gunShop. behiendTheHouse is set to true whenever the

@@ -326,7 +326,7 @@ public class GameDialogs : MonoBehaviour {
             }
             else
             {
-                simpleBoy.transform.position = new Vector3(wolfBoy.transform.position.x, wolfBoy.transform.position.y, wolfBoy.transform.position.z);
+                simpleBoy.transform.position = wolfBoy.transform.position;
                 simpleBoy.transform.rotation = wolfBoy.transform.rotation;
             }
 
@@ -369,7 +369,7 @@ public class GameDialogs : MonoBehaviour {
             }
             else
             {
-                wolfBoy.transform.position = new Vector3(simpleBoy.transform.position.x, simpleBoy.transform.position.y, simpleBoy.transform.position.z);
+                wolfBoy.transform.position = simpleBoy.transform.position;
                 wolfBoy.transform.rotation = simpleBoy.transform.rotation;
             }
 
@@ -403,12 +403,12 @@ public class GameDialogs : MonoBehaviour {
 		{
             if (wolfBoy.activeSelf)
             {
-                wolf.transform.position = new Vector3(wolfBoy.transform.position.x, wolfBoy.transform.position.y, wolfBoy.transform.position.z);
+                wolf.transform.position = wolfBoy.transform.position;
                 wolf.transform.rotation = wolfBoy.transform.rotation;
             }
             else
             {
-                wolf.transform.position = new Vector3(simpleBoy.transform.position.x, simpleBoy.transform.position.y, simpleBoy.transform.position.z);
+                wolf.transform.position = simpleBoy.transform.position;
                 wolf.transform.rotation = simpleBoy.transform.rotation;
             }
 
@@ -464,7 +464,7 @@ public class GameDialogs : MonoBehaviour {
                 GetComponent<JoystickEvent>().person = wolfBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", wolfBoy.transform.GetChild(2));
 
-                wolfBoy.transform.position = new Vector3(simpleBoy.transform.position.x, simpleBoy.transform.position.y, simpleBoy.transform.position.z);
+                wolfBoy.transform.position = simpleBoy.transform.position;
                 wolfBoy.transform.rotation = simpleBoy.transform.rotation;
                 wolfBoy.SetActive(true);
             }
@@ -483,7 +483,7 @@ public class GameDialogs : MonoBehaviour {
                 simpleBoyControlls.SetActive(false);
                 face.GetComponent<Image>().sprite = wolfImage;
 
-                wolf.transform.position = new Vector3(wolfBoy.transform.position.x, wolfBoy.transform.position.y, wolfBoy.transform.position.z);
+                wolf.transform.position = wolfBoy.transform.position;
                 wolf.transform.rotation = wolfBoy.transform.rotation;
                 wolf.SetActive(true);
                 wolfBoy.SetActive(false);
@@ -528,7 +528,7 @@ public class GameDialogs : MonoBehaviour {
                 GetComponent<JoystickEvent>().person = wolfBoy;
                 GameObject.FindWithTag("MainCamera").SendMessageUpwards("SetTar", wolfBoy.transform.GetChild(2));
 
-                wolfBoy.transform.position = new Vector3(simpleBoy.transform.position.x, simpleBoy.transform.position.y, simpleBoy.transform.position.z);
+                wolfBoy.transform.position = simpleBoy.transform.position;
                 wolfBoy.transform.rotation = simpleBoy.transform.rotation;
                 wolfBoy.SetActive(true);
             }
@@ -546,7 +546,7 @@ public class GameDialogs : MonoBehaviour {
                 wolfBoyControlls.SetActive(false);
                 face.GetComponent<Image>().sprite = simpleImage;
   
-                simpleBoy.transform.position = new Vector3(wolfBoy.transform.position.x, wolfBoy.transform.position.y, wolfBoy.transform.position.z);
+                simpleBoy.transform.position = wolfBoy.transform.position;
                 simpleBoy.transform.rotation =wolfBoy.transform.rotation;
                 simpleBoy.SetActive(true);
                 wolfBoy.SetActive(false);

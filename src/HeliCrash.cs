@@ -69,7 +69,7 @@ public class HeliCrash : MonoBehaviour {
                 controlls.transform.GetChild(1).GetComponent<EasyJoystick>().showZone = false;
                 StartCoroutine(levelFail());
             }
-            GameObject levelfail = Instantiate(blast, transform.position, Quaternion.identity) as GameObject;
+            Instantiate(blast, transform.position, Quaternion.identity);
         }
         if (other.name == "ErekiBall3(Clone)")
         {

@@ -118,7 +118,7 @@ public class PLayerFireController : MonoBehaviour {
 
 	public void Shoot(){
 		// The bullet appears 2 units ahead of the spawner so it starts in front of the muzzle.
-		bulletClone = Instantiate(bullet, new Vector3(bulletSpawner.position.x, bulletSpawner.position.y, bulletSpawner.position.z) +bulletSpawner.forward*2, bulletSpawner.rotation) as GameObject;
+		bulletClone = Instantiate(bullet, bulletSpawner.position +bulletSpawner.forward*2, bulletSpawner.rotation) as GameObject;
 		ignitionClone = Instantiate(ignition, bulletSpawner.position, bulletSpawner.rotation) as GameObject;
 		// Update aims target and hitPoint; with nothing aimed at, only the bullet and flash appear.
 		// A target tagged "Enemy" needs a Collider, an Animator and a Shooter.
