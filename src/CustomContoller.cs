@@ -603,25 +603,25 @@ public class CustomContoller : MonoBehaviour
     /// Passing false hides the player, controls, HUD and minimap and stops the clock; passing true
     /// restarts the clock on a timed level.
     /// </summary>
-    public void DisableVehControls(bool a)
+    public void DisableVehControls(bool isEnabled)
     {
       
         if (player)
         {
-            player.SetActive(a);
+            player.SetActive(isEnabled);
         }
-        isSceneStarted = a && LevelManager.Instance.currentLevel.isEnableTime;
-        this.controlls.SetActive(a);
-        this.healtbar.SetActive(a);
+        isSceneStarted = isEnabled && LevelManager.Instance.currentLevel.isEnableTime;
+        this.controlls.SetActive(isEnabled);
+        this.healtbar.SetActive(isEnabled);
         // The crosshair is touched only while the gun is held, so holstered play keeps it off.
         if (gunPicked)
         {
-            GetComponent<Crosshair>().enabled = a;
+            GetComponent<Crosshair>().enabled = isEnabled;
         }
-        miniMap.GetComponent<Image>().enabled = a;
-        miniMap.transform.GetChild(0).GetComponent<Image>().enabled = a;
-        miniMap.transform.GetChild(1).GetComponent<Image>().enabled = a;
-        miniMap.transform.GetChild(0).GetChild(1).GetComponent<Image>().enabled = a;
+        miniMap.GetComponent<Image>().enabled = isEnabled;
+        miniMap.transform.GetChild(0).GetComponent<Image>().enabled = isEnabled;
+        miniMap.transform.GetChild(1).GetComponent<Image>().enabled = isEnabled;
+        miniMap.transform.GetChild(0).GetChild(1).GetComponent<Image>().enabled = isEnabled;
     }
 
     /// <summary>

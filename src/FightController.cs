@@ -90,10 +90,10 @@ public class FightController : MonoBehaviour
             {
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    GameObject thit = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
+                    GameObject hitEffect = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
                     // Effects are parented under the GameManager object, so that object must exist
                     // in the scene.
-                    thit.transform.parent = GameObject.Find("GameManager").transform;
+                    hitEffect.transform.parent = GameObject.Find("GameManager").transform;
                 }
                 col.collider.GetComponent<Animator>().Play("React");
                 audio.PlayOneShot(reactSound);
@@ -105,8 +105,8 @@ public class FightController : MonoBehaviour
             {
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    GameObject thit = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
-                    thit.transform.parent = GameObject.Find("GameManager").transform;
+                    GameObject hitEffect = (GameObject)Instantiate(byteEffect, contact.point, col.collider.transform.rotation);
+                    hitEffect.transform.parent = GameObject.Find("GameManager").transform;
                 }
                 // Animals lose 5 lives per hit, against 7 for enemies.
                 col.collider.GetComponent<AnimalController>().lives -= 5;
@@ -142,8 +142,8 @@ public class FightController : MonoBehaviour
 
                 foreach (ContactPoint contact in col.contacts)
                 {
-                    GameObject thit = (GameObject)Instantiate(woodEffect, contact.point, col.collider.transform.rotation);
-                    thit.transform.parent = GameObject.Find("GameManager").transform;
+                    GameObject hitEffect = (GameObject)Instantiate(woodEffect, contact.point, col.collider.transform.rotation);
+                    hitEffect.transform.parent = GameObject.Find("GameManager").transform;
                     print("treeCutcounter = " + treeCutcounter);
                 }
 

@@ -240,13 +240,13 @@ public class GameDialogs : MonoBehaviour {
     /// Passing false still leaves timeScale at 0 and isGamePaused true. Resume code sets both back
     /// after calling this, so that order must be kept.
     /// </summary>
-    public void Dia_Paused(bool a)
+    public void Dia_Paused(bool isShown)
     {
         TimeController.isGamePaused = true;
         Time.timeScale = 0f;
-        paused.SetActive(a);
-        allBG.SetActive(a);
-        DisableVehControls(!a);
+        paused.SetActive(isShown);
+        allBG.SetActive(isShown);
+        DisableVehControls(!isShown);
     }
 
     public void Dia_GameOver()
@@ -268,16 +268,15 @@ public class GameDialogs : MonoBehaviour {
     }
 
     /// <summary>
-    /// The argument means visible: true shows the fighter and shoot button, false hides them. Only
-    /// fighter is null-checked.
+    /// true shows the fighter and shoot button, false hides them. Only fighter is null-checked.
     /// </summary>
-    public void DisableVehControls(bool a)
+    public void DisableVehControls(bool isEnabled)
     {
         if (fighter)
         {
-            fighter.SetActive(a);
+            fighter.SetActive(isEnabled);
         }
-        btn_Shoot.SetActive(a);
+        btn_Shoot.SetActive(isEnabled);
     }
     public void Btn_Main()
     {

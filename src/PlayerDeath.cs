@@ -68,11 +68,11 @@ public class PlayerDeath : MonoBehaviour {
 		// The effects are parented to GameManager so they outlive the player. Destroying the
 		// player also stops this Update, so they spawn only once.
 		if(gameManager.GetComponent<PlayerHealthSystem>().Life<=0){
-			Vector3 pos2 = new Vector3(transform.position.x, transform.position.y +3f, transform.position.z);
-			GameObject product = Instantiate(dieEffect, transform.position, transform.rotation) as GameObject;
-			GameObject product2 = Instantiate(blood, pos2, transform.rotation) as GameObject;
-			product.transform.parent = GameObject.Find("GameManager").transform;
-			product2.transform.parent = GameObject.Find("GameManager").transform;
+			Vector3 bloodPos = new Vector3(transform.position.x, transform.position.y +3f, transform.position.z);
+			GameObject dieClone = Instantiate(dieEffect, transform.position, transform.rotation) as GameObject;
+			GameObject bloodClone = Instantiate(blood, bloodPos, transform.rotation) as GameObject;
+			dieClone.transform.parent = GameObject.Find("GameManager").transform;
+			bloodClone.transform.parent = GameObject.Find("GameManager").transform;
 			Destroy(gameObject);
 		}
 	}
